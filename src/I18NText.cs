@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class I18NText : MonoBehaviour {
+
+    public string i18n_key;
+
+    /// <summary>
+    /// Labels subscribe only while enabled, so disabled ones are not refreshed on a language
+    /// change.
+    /// </summary>
+    void OnEnable() {
+        I18NDictionary.UpdateLabels += Refresh;
+    }
+
+    void OnDisable() {
+        I18NDictionary.UpdateLabels -= Refresh;
+    }
+
+    void Start() {
+        if (i18n_key != null && i18n_key != string.Empty) {
+            // A key absent from the table throws on lookup.
+            transform.GetComponent<TextMesh>().text = I18NDictionary.Instance.Lang[i18n_key];
+        } else if (i18n_key == null || i18n_key == string.Empty) {
+            Debug.LogWarning("Missing I18N key on game object " + gameObject.name);
+        }
+    }
+
+    public void Refresh() {
+        transform.GetComponent<TextMesh>().text = I18NDictionary.Instance.Lang[i18n_key];
+    }
+}

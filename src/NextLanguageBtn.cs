@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class NextLanguageBtn : MonoBehaviour {
+
+	public LanguageSelector selector;
+	
+	/// <summary>
+	/// Forwards a tap to the shared selector set in the inspector.
+	/// </summary>
+	private void OnMouseDown(){
+		selector.NextLanguage();
+	}
+}
