@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 public class BlowFish : MonoBehaviour
 {
@@ -41,6 +42,7 @@ public class BlowFish : MonoBehaviour
 			iTween.PunchScale(gameObject, new Vector3(0.85f, 0.85f, 0.85f), 1.5f);
 
 			alive = false;
+			MissionManager.UpdateData(MonitoredVariables.BlowfishHit, new Dictionary<string, object>());
 			
 			_collider2D.enabled = false;
 

@@ -35,9 +35,10 @@ namespace UnityEngine {
     public static bool showCursor = true;
   }
 
-  /// <summary>An orthographic camera looking along +z.</summary>
+  /// <summary>An orthographic camera looking along +z; it sees the layers in its culling mask.</summary>
   public sealed class Camera : Behaviour {
     public float orthographicSize = 5;
+    public int cullingMask = -1;
     public float aspect { get { return (float)Screen.width / Screen.height; } }
     public static Camera main {
       get { GameObject go = GameObject.FindGameObjectWithTag("MainCamera"); return go == null ? null : go.camera; }
@@ -47,9 +48,9 @@ namespace UnityEngine {
       return new Vector3(c.x + (p.x / Screen.width - 0.5f) * 2 * orthographicSize * aspect,
                          c.y + (p.y / Screen.height - 0.5f) * 2 * orthographicSize, c.z + p.z);
     }
-    internal bool Sees(Vector3 p) {
+    internal bool Sees(Vector3 p, int layer) {
       Vector3 c = transform.position;
-      return Math.Abs(p.x - c.x) <= orthographicSize * aspect && Math.Abs(p.y - c.y) <= orthographicSize;
+      return (cullingMask & (1 << layer)) != 0 && Math.Abs(p.x - c.x) <= orthographicSize * aspect && Math.Abs(p.y - c.y) <= orthographicSize;
     }
   }
 
@@ -133,7 +134,7 @@ namespace UnityEngine {
     public bool isVisible {
       get {
         return gameObject.activeInHierarchy && Object.FindObjectsOfType(typeof(Camera)).Cast<Camera>()
-                                                     .Any(c => c.enabled && c.Sees(transform.position));
+                                                     .Any(c => c.enabled && c.Sees(transform.position, gameObject.layer));
       }
     }
   }
