@@ -246,6 +246,23 @@ public static partial class Scenes {
     pauseScript.ignore_tag1 = Tag.pause_menu;
     pauseScript.ignore_tag2 = Tag.game_over_menu;
 
+    // The app controller comes after the game, so the game's scripts start before it turns them off,
+    // and before the main menu, whose buttons read the saved audio settings once it has loaded them.
+    GameObject appObj = Obj("app_controller", null, 0, 0, Tag.appController);
+    Audio(appObj, "song", 120);
+    AudioManager audioManager = appObj.AddComponent<AudioManager>();
+    audioManager.mainMenuSong = new AudioClip("main_menu_song", 120);
+    audioManager.gameSong = new AudioClip("game_song", 120);
+    AppController app = appObj.AddComponent<AppController>();
+    app.cameras = cameras;
+    app.mainChar = player;
+    app.challenges = challenges;
+    app.gameController = controller;
+    app.sidekickFactory = sidekicks;
+    app.ingameUiScene = ingameUi;
+    app.gameScene = gameScene;
+    app.hudScene = hud;
+
     // The main menu.
     GameObject menu = Obj("main_menu", null, 0, 200);
     GameObject title = Obj("main_title", menu, 0, 3);
@@ -303,22 +320,6 @@ public static partial class Scenes {
     sideMenu.menuBlockContent = content;
     sideMenu.openMenu = new Sprite("open_menu");
     sideMenu.closeMenu = new Sprite("close_menu");
-
-    // The app controller comes last, so the other scripts start before it sets the main menu up.
-    GameObject appObj = Obj("app_controller", null, 0, 0, Tag.appController);
-    Audio(appObj, "song", 120);
-    AudioManager audioManager = appObj.AddComponent<AudioManager>();
-    audioManager.mainMenuSong = new AudioClip("main_menu_song", 120);
-    audioManager.gameSong = new AudioClip("game_song", 120);
-    AppController app = appObj.AddComponent<AppController>();
-    app.cameras = cameras;
-    app.mainChar = player;
-    app.challenges = challenges;
-    app.gameController = controller;
-    app.sidekickFactory = sidekicks;
-    app.ingameUiScene = ingameUi;
-    app.gameScene = gameScene;
     app.mainMenuScene = menu;
-    app.hudScene = hud;
   }
 }
