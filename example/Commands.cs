@@ -37,6 +37,8 @@ public static class Commands {
     if (arg != null) {
       Type type = target.GetComponents<MonoBehaviour>().Select(b => Parameter(b.GetType(), message)).FirstOrDefault(t => t != null);
       GameObject other = GameObject.Find(arg);
+      bool named = type == typeof(Collision2D) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
+      if (named && other == null) return "no active object " + arg + "\n";
       if (type == typeof(Collision2D)) value = new Collision2D(other);
       else if (type == typeof(Collider2D)) value = other.GetComponent<Collider2D>();
       else if (type == typeof(Transform)) value = other.transform;

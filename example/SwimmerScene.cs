@@ -63,6 +63,7 @@ public static partial class Scenes {
     bubbleExplosion.AddComponent<ParticleSystem>();
     Player.MakeAsset(bubbleExplosion);
     GameObject warningPrefab = Obj("fish_warning");
+    warningPrefab.layer = 5;
     Sprite(warningPrefab, "warning");
     Player.MakeAsset(warningPrefab);
 
@@ -88,7 +89,7 @@ public static partial class Scenes {
     movement.bg3CamRatio = 0.25f;
     movement.bg4CamRatio = 0.1f;
     movement.cameraDeltaX = 4;
-    Camera("ingame_ui_camera", cameras, 0, 50).camera.cullingMask = 1 << 5;
+    Camera("ingame_ui_camera", cameras, 0, 0).camera.cullingMask = 1 << 5;
     Camera("hud_camera", cameras, 0, 100).camera.cullingMask = 1 << 5;
     GameObject menuCamera = Camera("main_menu_ui_camera", cameras, 0, 200);
     menuCamera.camera.cullingMask = 1 << 5;
@@ -236,7 +237,7 @@ public static partial class Scenes {
     GameObject pause = Obj("pause_menu", hud, 0, 0, Tag.pause_menu);
     pause.AddComponent<PauseMenu>().distance_text = Text("pause_distance_text", pause, 0, 3);
     Obj("PauseMenu_body", pause);
-    GameObject ingameUi = Obj("ingame_ui", null, 0, 50);
+    GameObject ingameUi = Obj("ingame_ui");
 
     GameObject controller = Obj("game_controller", null, 0, 0, Tag.game_controller);
     GameStatus gameStatus = controller.AddComponent<GameStatus>();

@@ -54,6 +54,15 @@ public abstract class Game {
 
   protected static string SpriteOf(string name) { return Find<SpriteRenderer>(name).sprite.name; }
 
+  /// <summary>Saves the mission as active, so that it takes the first slot when the missions load.</summary>
+  protected Mission SavedActive(Mission mission) {
+    mission.Activate();
+    mission.Save();
+    PlayerPrefs.Save();
+    Restart();
+    return mission;
+  }
+
   /// <summary>Scene 3 past the splash, in a new game.</summary>
   protected static void NewGame() {
     Run("load 3", "wait 0.1", "send new_game_button OnMouseDown", "wait 0.1");

@@ -297,14 +297,10 @@ public class SwimmerTests : Game {
 
   [Fact]
   public void MissionIsAccomplishedUnlocksTheNextAndIsSavedAcrossRestarts() {
-    var coins = new MGet50Coins();
-    coins.Activate();
-    coins.Save();
-    PlayerPrefs.Save();
-    Restart();
+    SavedActive(new MGet50Coins());
     NewGame();
-    Assert.Same(coins.GetType(), MissionManager.ActiveMissions[0].GetType());
     Mission mission = MissionManager.ActiveMissions[0];
+    Assert.IsType<MGet50Coins>(mission);
     Assert.Equal("Collect 50 coins in one game", mission.InGameWarning.transform.FindChild("mission_description").GetComponent<TextMesh>().text);
     Assert.Equal("500", mission.InGameMenuIcon.transform.FindChild("active_body").FindChild("mission_value").GetComponent<TextMesh>().text);
     Run("send player AddPepperCoins 30");
@@ -322,6 +318,7 @@ public class SwimmerTests : Game {
     Assert.True(all.Single(m => m.GetUniqueId() == "MGet50Coins").Accomplished);
     Assert.False(all.Single(m => m.GetUniqueId() == "MGet200Coins").Locked);
     Assert.True(all.Single(m => m.GetUniqueId() == "MGet500Coins").Locked);
+    Assert.True(all.Single(m => m.GetUniqueId() == "MSwim2000Meters").Locked);
     Assert.DoesNotContain(MissionManager.ActiveMissions, m => m.GetUniqueId() == "MGet50Coins");
   }
 
