@@ -106,6 +106,7 @@ public static partial class Scenes {
       Sprite(levelButton.lockedTile, "locked_tile");
     }
 
+    SceneButton("swimmer_button", null, 0, GoToScene.loadAction.Specific, 3).transform.localPosition = new Vector3(6, -4, 0);
     SoundButton(8, 4);
     GameObject link = Obj("external_link", null, -8, 4);
     Sprite(link, "link");

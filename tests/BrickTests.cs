@@ -27,8 +27,8 @@ public class BrickTests : Game {
     Assert.NotNull(Obj("clickToPlay"));
     Run("wait 0.5");
     Assert.Equal(new Vector3(0, 1, -7), At("title"));
-    Run("send tile OnMouseDown", "wait 1.1");
-    Assert.Equal(1, Application.loadedLevel);
+    Run("send swimmer_button OnMouseDown", "wait 1.1");
+    Assert.Equal(3, Application.loadedLevel);
   }
 
   [Fact]

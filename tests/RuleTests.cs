@@ -20,19 +20,19 @@ public class RuleTests : Game {
     SavedActive(new MFireballKill5Fishes());
     NewGame();
     Mission mission = MissionManager.ActiveMissions[0];
-    GameObject target = Obj("fish");
-    Run("send player AddPepperPower 100", "down S", "wait 0.1");
+    GameObject target = Player.Objects.First(o => o.tag == Tag.enemy);
+    Run("send player AddPepperPower 100", "down S", "wait 0.1", "up S");
     for (int i = 0; i < 5; i++) {
       target.SetActive(true);
-      Run("send fireshield OnTriggerEnter2D fish");
+      Run("send fireshield OnTriggerEnter2D " + target.name);
     }
     Assert.False(mission.Accomplished);
-    Run("up S", "wait 4.5");
+    Run("send player AddPepperPower -100", "wait 0.1");
     Find<CharacterAction>("player").spitFireball = true;
     for (int i = 0; i < 5; i++) {
       target.SetActive(true);
       Run("send player AddPepperPower 20", "down S", "wait 0.3", "up S");
-      Run("send " + Player.Objects.First(o => o.tag == Tag.fireball).name + " OnTriggerEnter2D fish");
+      Run("send " + Player.Objects.First(o => o.tag == Tag.fireball).name + " OnTriggerEnter2D " + target.name);
     }
     Assert.True(mission.Accomplished);
   }

@@ -135,8 +135,17 @@ public class SwimmerTests : Game {
   [Fact]
   public void SidekicksSpawnFollowAndAreLost() {
     NewGame();
+    GameObject passed = FirstSidekick();
+    Assert.True(passed.transform.position.x > At("character_camera").x + 8);
+    float x = passed.transform.position.x;
+    bool recycled = false;
+    for (int i = 0; i < 600 && !recycled; i++) {
+      Player.Frame();
+      recycled = !passed.activeSelf || passed.transform.position.x != x;
+    }
+    Assert.True(recycled);
+    Assert.True(At("character_camera").x - x > 12);
     GameObject sidekick = FirstSidekick();
-    Assert.True(sidekick.transform.position.x > At("character_camera").x + 8);
     Run("wait 1", "send sidekicks AddSidekick " + sidekick.name);
     Assert.True(sidekick.GetComponent<SidekickMovement>().enabled);
     sidekick.GetComponent<SidekickMovement>().accelerationX = 0.2f;
@@ -223,13 +232,19 @@ public class SwimmerTests : Game {
     MissionManager.OnUpdateMissionInfo += (v, p) => { if (v == MonitoredVariables.FireHit) hits.Add(p["FireHit"]); };
     Run("send player AddPepperPower 50", "down S", "wait 0.3", "up S");
     string fireball = Player.Objects.Single(o => o.tag == Tag.fireball).name;
+    GameObject fish = Obj("fish");
     Run("send " + fireball + " OnTriggerEnter2D fish");
+    Assert.False(fish.activeSelf);
     Assert.Equal(new object[] { "Fireball" }, hits);
     Assert.Null(Obj(fireball));
     Assert.True(Player.Objects.Single(o => o.name == "bubble_explosion(Clone)").GetComponent<ParticleSystem>().isPlaying);
     Run("send player AddPepperPower 100", "down S", "wait 0.1", "send fireshield OnTriggerEnter2D urchin");
     Assert.Equal("PlayerFireball", hits[1]);
-    Run("send death FireDeath", "wait 0.6");
+    fish.SetActive(true);
+    Run("send death FireDeath", "wait 0.4");
+    Assert.True(fish.transform.GetChild(0).GetComponent<Animator>().GetBool("FireDeath"));
+    Run("wait 0.2");
+    Assert.False(fish.activeSelf);
     Run("send bubble_shield CreateShield", "wait 2.1");
     Assert.Equal(1, Obj("shield_sprite").transform.localScale.x, 3);
     Run("send bubble_shield DestroyShield", "wait 2.1");
