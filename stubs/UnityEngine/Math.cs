@@ -99,8 +99,7 @@ namespace UnityEngine {
   }
 
   public static class Random {
-    private static System.Random _random = new System.Random();
-    public static int seed { set { _random = new System.Random(value); } }
+    private static readonly System.Random _random = new System.Random();
     public static int Range(int min, int max) { return max <= min ? min : _random.Next(min, max); }
     public static float Range(float min, float max) { return min + (float)_random.NextDouble() * (max - min); }
     public static Vector3 insideUnitSphere {
@@ -111,9 +110,7 @@ namespace UnityEngine {
       }
     }
   }
-}
 
-namespace UnityEngine {
   public static class Mathf {
     public static float Abs(float f) { return Math.Abs(f); }
     public static float Sign(float f) { return f >= 0 ? 1 : -1; }
