@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Reflection;
 using UnityEngine;
@@ -20,6 +21,7 @@ public abstract class Game {
     Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", prefs);
     foreach (KeyCode key in Enum.GetValues(typeof(KeyCode))) Player.Release(key);
     Time.timeScale = 1;
+    CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     Restart();
     Scenes.Register();
   }

@@ -15,11 +15,8 @@ public class SwimmerTests : Game {
   [Fact]
   public void AppStartsWithSplashAndMainMenu() {
     CultureInfo.CurrentCulture = new CultureInfo("es-ES");
-    try {
-      Run("load 3", "wait 1.5");
-    } finally {
-      CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
-    }
+    Run("load 3", "wait 1.5");
+    CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
     Assert.InRange(At("logo").x, -1, 1);
     Assert.True(Obj("logo").transform.localScale.x > 0);
     Assert.Equal(AppController.AppState.MainMenu, Find<AppController>("app_controller").state);
