@@ -18,20 +18,18 @@ public class SidekickMovement : MonoBehaviour {
     private float _offsetY;
     private bool _goingUp;
 
-    void Start() {
-        _player = GameObject.FindGameObjectWithTag(Tag.player).transform;
-    }
-
     /// <summary>
-    /// The offsets start from where the sidekick was collected, so it does not jump to its place.
+    /// Enabled when collected; the offsets start from where the sidekick was collected, so it does
+    /// not jump to its place.
     /// </summary>
     void OnEnable() {
+        if (_player == null) {
+            _player = GameObject.FindGameObjectWithTag(Tag.player).transform;
+        }
         _speedX = 0;
         _goingUp = true;
-        if (_player != null) {
-            _offsetX = transform.position.x - _player.position.x;
-            _offsetY = transform.position.y - _player.position.y;
-        }
+        _offsetX = transform.position.x - _player.position.x;
+        _offsetY = transform.position.y - _player.position.y;
     }
 
     void FixedUpdate() {
