@@ -35,7 +35,8 @@ public static class Commands {
     if (target == null) return "no active object " + name + "\n";
     object value = null;
     if (arg != null) {
-      Type type = target.GetComponents<MonoBehaviour>().Select(b => Parameter(b.GetType(), message)).FirstOrDefault(t => t != null);
+      MethodInfo method = target.GetComponents<MonoBehaviour>().Select(b => Player.Method(b.GetType(), message)).FirstOrDefault(m => m != null);
+      Type type = method == null ? null : method.GetParameters().Select(p => p.ParameterType).FirstOrDefault();
       GameObject other = GameObject.Find(arg);
       bool named = type == typeof(Collision2D) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type);
       if (named && other == null) return "no active object " + arg + "\n";
@@ -47,15 +48,6 @@ public static class Commands {
     }
     target.SendMessage(message, value);
     return "";
-  }
-
-  private static Type Parameter(Type type, string method) {
-    for (; type != null; type = type.BaseType) {
-      MethodInfo m = type.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                         .FirstOrDefault(x => x.Name == method && x.GetParameters().Length == 1);
-      if (m != null) return m.GetParameters()[0].ParameterType;
-    }
-    return null;
   }
 
   /// <summary>The text screen: each active object with its position, text, sprite and animator flags, then the gizmos.</summary>

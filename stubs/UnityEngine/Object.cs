@@ -29,7 +29,7 @@ namespace UnityEngine {
       var map = new Dictionary<object, object>();
       GameObject copy = Clone(source, null, map);
       copy.name = source.name + "(Clone)";
-      foreach (var pair in map.ToList()) {
+      foreach (var pair in map) {
         if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
       }
       if (copy.activeSelf) Player.Activate(copy);

@@ -116,7 +116,6 @@ namespace UnityEngine {
         t.gameObject.destroyed = true;
         foreach (Component c in t.gameObject.components) c.destroyed = true;
         scene.Remove(t.gameObject);
-        coroutines.RemoveAll(co => co.owner.gameObject == t.gameObject);
       }
       root.transform.SetParentRaw(null);
     }
@@ -145,8 +144,8 @@ namespace UnityEngine {
       if (result is IEnumerator routine) StartCoroutine((MonoBehaviour)c, routine);
     }
 
-    /// <summary>The named method of a script, private and inherited ones too; the most derived one wins.</summary>
-    internal static MethodInfo Method(Type type, string name) {
+    /// <summary>The named method of a script that messages call, private and inherited ones too; the most derived one wins.</summary>
+    public static MethodInfo Method(Type type, string name) {
       string key = type.FullName + ":" + name;
       if (!methods.TryGetValue(key, out MethodInfo found)) {
         for (Type t = type; t != null && found == null; t = t.BaseType) {
