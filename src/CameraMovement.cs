@@ -48,10 +48,10 @@ public class CameraMovement : MonoBehaviour
 	
 			_cameraTargetPosition = playerPosition + new Vector3(cameraDeltaX, 0, _origin.z);
 			
-			float new_camera_position = 0f;
+			float new_camera_position = characterCamera.transform.position.x;
 			
 			// The camera only advances while it is no more than cameraDeltaX ahead of the player;
-			// otherwise new_camera_position stays 0.
+			// otherwise it holds still.
 			if ((characterCamera.transform.position.x - playerPosition.x) <= cameraDeltaX) {
 				_velocity.x = _charMovementScript.moveSpeed;
 				new_camera_position = characterCamera.transform.position.x + _velocity.x * Time.fixedDeltaTime;

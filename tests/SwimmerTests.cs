@@ -35,6 +35,9 @@ public class SwimmerTests : Game {
     float angle = Obj("pepper_icon").transform.rotation.zAngle;
     Run("wait 0.3");
     Assert.NotEqual(angle, Obj("pepper_icon").transform.rotation.zAngle);
+    float camera = At("character_camera").x;
+    Run("wait 0.02");
+    Assert.Equal(camera, At("character_camera").x);
   }
 
   [Fact]
