@@ -5,11 +5,13 @@ public class I18NText : MonoBehaviour {
     public string i18n_key;
 
     /// <summary>
-    /// Labels subscribe only while enabled, so disabled ones are not refreshed on a language
-    /// change.
+    /// Labels subscribe only while enabled, so each takes the current text again when enabled.
     /// </summary>
     void OnEnable() {
         I18NDictionary.UpdateLabels += Refresh;
+        if (!string.IsNullOrEmpty(i18n_key)) {
+            Refresh();
+        }
     }
 
     void OnDisable() {

@@ -363,7 +363,7 @@ public class SwimmerTests : Game {
   public void LanguagesCycleAreSavedAndRefreshLabels() {
     Run("load 3", "wait 0.1");
     Assert.Equal("English", Find<TextMesh>("language_selector").text);
-    Run("send next_language OnMouseDown");
+    Run("send side_menu OnMouseDown", "send next_language OnMouseDown", "send side_menu OnMouseDown");
     Assert.Equal("Español", Find<TextMesh>("language_selector").text);
     Assert.Equal("Jugar", Find<TextMesh>("play_label").text);
     Assert.Equal("Spanish", PlayerPrefs.GetString(Preferences.language));
