@@ -46,6 +46,17 @@ public class FishEnemy : MovingEnemy
 
 	}
 	
+	/// <summary>
+	/// A fish turned off while right of the view takes its warning with it.
+	/// </summary>
+	void OnDisable()
+	{
+		if(_warning != null)
+		{
+			_warning.SetActive(false);
+		}
+	}
+	
     /// <summary>
     /// Makes the warning on first access if Start has not done so yet.
     /// </summary>

@@ -233,8 +233,10 @@ public class SwimmerTests : Game {
     Run("send player AddPepperPower 50", "down S", "wait 0.3", "up S");
     string fireball = Player.Objects.Single(o => o.tag == Tag.fireball).name;
     GameObject fish = Obj("fish");
+    Assert.Contains(Player.Objects, o => o.name == "fish_warning(Clone)");
     Run("send " + fireball + " OnTriggerEnter2D fish");
     Assert.False(fish.activeSelf);
+    Assert.DoesNotContain(Player.Objects, o => o.name == "fish_warning(Clone)");
     Assert.Equal(new object[] { "Fireball" }, hits);
     Assert.Null(Obj(fireball));
     Assert.True(Player.Objects.Single(o => o.name == "bubble_explosion(Clone)").GetComponent<ParticleSystem>().isPlaying);
