@@ -107,8 +107,13 @@ public class ChallengeFactory : MonoBehaviour
 			float width = brick.GetComponent<ChallengeBrick>().width;
 			
 			// New brick sits interval past the previous one's right edge; e.g. edge 10, interval
-			// 2, width 4 puts its centre at 14.
-			brick.position = new Vector3(last_pos + interval + width / 2.0f, 0, 0);
+			// 2, width 4 puts its centre at 14. It never starts before the draw line.
+			float start = last_pos + interval;
+			float draw_position = _cam.transform.position.x + _drawDistance;
+			if (start < draw_position) {
+				start = draw_position;
+			}
+			brick.position = new Vector3(start + width / 2.0f, 0, 0);
 		} else {
 			float width = brick.GetComponent<ChallengeBrick>().width;
 			brick.position = new Vector3(_cam.transform.position.x + _drawDistance + width / 2.0f, 0, 0);

@@ -115,6 +115,16 @@ public class SwimmerTests : Game {
     Run("wait 22");
     Assert.False(Find<ChallengeFactory>("tier1").on);
     Assert.True(Find<ChallengeFactory>("tier2").on);
+    Camera cam = Find<Camera>("character_camera");
+    Transform tier2 = Obj("tier2").transform;
+    var placedAt = Enumerable.Range(0, tier2.childCount).Select(tier2.GetChild).ToDictionary(b => b, b => b.position.x);
+    for (int i = 0; i < 500; i++) {
+      Player.Frame();
+      foreach (Transform brick in Enumerable.Range(0, tier2.childCount).Select(tier2.GetChild).Where(b => b.gameObject.activeSelf && b.position.x != placedAt[b])) {
+        placedAt[brick] = brick.position.x;
+        Assert.True(brick.position.x - 2 >= cam.transform.position.x + cam.orthographicSize * cam.aspect - 0.25f);
+      }
+    }
   }
 
   [Fact]
