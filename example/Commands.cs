@@ -6,7 +6,7 @@ using System.Text;
 using UnityEngine;
 
 /// <summary>
-/// The typed commands: wait S, down K, up K, mouse X Y, send NAME MESSAGE [ARG], load N, show.
+/// The typed commands: wait S, down K, up K, mouse X Y, send NAME MESSAGE [ARG], set NAME FIELD VALUE, load N, show.
 /// </summary>
 public static class Commands {
   private static readonly CultureInfo Invariant = CultureInfo.InvariantCulture;
@@ -23,6 +23,7 @@ public static class Commands {
       case "load": Application.LoadLevel(int.Parse(w[1])); return "";
       case "show": return Show();
       case "send": return Send(w[1], w[2], w.Length > 3 ? w[3] : null);
+      case "set": return Set(w[1], w[2], w[3]);
     }
     return "unknown command: " + w[0] + "\n";
   }
@@ -47,6 +48,25 @@ public static class Commands {
       else value = Convert.ChangeType(arg, type ?? typeof(string), Invariant);
     }
     target.SendMessage(message, value);
+    return "";
+  }
+
+  /// <summary>Does the inspector's part: turns an object of the scene, active or not, on or off, or sets a member of one of its components.</summary>
+  private static string Set(string name, string field, string value) {
+    GameObject target = Player.AllObjects.FirstOrDefault(g => g.name == name);
+    if (target == null) return "no object " + name + "\n";
+    if (field == "active") {
+      target.SetActive(bool.Parse(value));
+      return "";
+    }
+    string[] parts = field.Split('.');
+    Component component = parts.Length < 2 ? null : target.GetComponents<Component>().FirstOrDefault(c => c.GetType().Name == parts[0]);
+    if (component == null) return "no component " + parts[0] + " on " + name + "\n";
+    MemberInfo member = component.GetType().GetMember(parts[1], BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
+                                 .FirstOrDefault(m => m is FieldInfo || m is PropertyInfo);
+    if (member == null) return "no member " + parts[1] + " on " + parts[0] + "\n";
+    if (member is FieldInfo f) f.SetValue(component, Convert.ChangeType(value, f.FieldType, Invariant));
+    else ((PropertyInfo)member).SetValue(component, Convert.ChangeType(value, ((PropertyInfo)member).PropertyType, Invariant));
     return "";
   }
 

@@ -26,6 +26,9 @@ namespace UnityEngine {
     /// <summary>The active objects of the scene, in the order they were made.</summary>
     public static IEnumerable<GameObject> Objects { get { return scene.Where(g => g.activeInHierarchy).ToList(); } }
 
+    /// <summary>All objects of the scene, active or not, as the editor's hierarchy lists them.</summary>
+    public static IEnumerable<GameObject> AllObjects { get { return scene.ToList(); } }
+
     /// <summary>Takes an object out of the scene as a prefab asset, as the editor keeps prefabs.</summary>
     public static GameObject MakeAsset(GameObject go) {
       foreach (Transform t in go.transform.Descendants()) { scene.Remove(t.gameObject); t.gameObject.asset = true; }
