@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -51,6 +52,12 @@ public abstract class Game {
   protected static GameObject Obj(string name) { return GameObject.Find(name); }
 
   protected static T Find<T>(string name) where T : class { return Obj(name).GetComponent<T>(); }
+
+  /// <summary>The children of the named object, active or not.</summary>
+  protected static List<Transform> Children(string name) {
+    Transform parent = Obj(name).transform;
+    return Enumerable.Range(0, parent.childCount).Select(parent.GetChild).ToList();
+  }
 
   protected static Vector3 At(string name) { return Obj(name).transform.position; }
 

@@ -49,13 +49,12 @@ public class RuleTests : Game {
   [Fact]
   public void BricksAreRecycledInPlacementOrder() {
     NewGame();
-    Transform tier1 = Obj("tier1").transform;
-    Transform first = Enumerable.Range(0, tier1.childCount).Select(tier1.GetChild).Single(b => b.gameObject.activeSelf);
+    Transform first = Children("tier1").Single(b => b.gameObject.activeSelf);
     MovingEnemy fish = first.FindChild("fish").GetComponent<MovingEnemy>();
     fish.direction = Vector3.right;
     fish.speed = 5;
     Run("wait 6");
-    Transform second = Enumerable.Range(0, tier1.childCount).Select(tier1.GetChild).Where(b => b != first && b.gameObject.activeSelf).OrderBy(b => b.position.x).First();
+    Transform second = Children("tier1").Where(b => b != first && b.gameObject.activeSelf).OrderBy(b => b.position.x).First();
     Run("wait 4");
     Assert.True(At("character_camera").x - second.position.x > 12);
     Assert.True(second.gameObject.activeSelf);

@@ -102,8 +102,7 @@ public class SwimmerTests : Game {
   [Fact]
   public void ChallengesArePlacedAheadRecycledAndSwitchTier() {
     NewGame();
-    Transform tier1 = Obj("tier1").transform;
-    var placed = Enumerable.Range(0, tier1.childCount).Select(i => tier1.GetChild(i)).Where(b => b.gameObject.activeSelf).OrderBy(b => b.position.x).ToList();
+    var placed = Children("tier1").Where(b => b.gameObject.activeSelf).OrderBy(b => b.position.x).ToList();
     Assert.NotEmpty(placed);
     Assert.True(placed[0].position.x > At("character_camera").x + 8);
     Assert.Contains(Player.Objects, o => o.name == "fish_warning(Clone)");
@@ -116,11 +115,11 @@ public class SwimmerTests : Game {
     Assert.False(Find<ChallengeFactory>("tier1").on);
     Assert.True(Find<ChallengeFactory>("tier2").on);
     Camera cam = Find<Camera>("character_camera");
-    Transform tier2 = Obj("tier2").transform;
-    var placedAt = Enumerable.Range(0, tier2.childCount).Select(tier2.GetChild).ToDictionary(b => b, b => b.position.x);
+    var bricks = Children("tier2");
+    var placedAt = bricks.ToDictionary(b => b, b => b.position.x);
     for (int i = 0; i < 500; i++) {
       Player.Frame();
-      foreach (Transform brick in Enumerable.Range(0, tier2.childCount).Select(tier2.GetChild).Where(b => b.gameObject.activeSelf && b.position.x != placedAt[b])) {
+      foreach (Transform brick in bricks.Where(b => b.gameObject.activeSelf && b.position.x != placedAt[b])) {
         placedAt[brick] = brick.position.x;
         Assert.True(brick.position.x - 2 >= cam.transform.position.x + cam.orthographicSize * cam.aspect - 0.25f);
       }
@@ -131,11 +130,11 @@ public class SwimmerTests : Game {
   public void BackgroundBricksAndFishSpawnMoveAndRecycle() {
     NewGame();
     Run("wait 5");
-    Transform background = Obj("background").transform;
-    var placed = Enumerable.Range(0, background.childCount).Select(background.GetChild).Where(b => b.gameObject.activeSelf).ToList();
+    var background = Children("background");
+    var placed = background.Where(b => b.gameObject.activeSelf).ToList();
     Assert.True(placed.Max(b => b.position.x) - At("bg1_camera").x >= 15);
     Assert.True(At("bg1_camera").x - placed.Min(b => b.position.x) <= 12 + 3 + 6);
-    Assert.True(placed.Count < background.childCount);
+    Assert.True(placed.Count < background.Count);
     GameObject fish = Player.Objects.First(o => o.name.StartsWith("bg_fish") && o.name != "bg_fish");
     float x = fish.transform.position.x;
     Run("wait 0.5");
