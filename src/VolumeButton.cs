@@ -27,6 +27,11 @@ public class VolumeButton : MonoBehaviour {
 		Refresh();
 	}
 	
+	// The event is static and outlives the scene, so a destroyed button stops listening.
+	void OnDestroy(){
+		AudioManager.OnVolumeChanged -= Refresh;
+	}
+	
 	private void OnMouseDown(){		
 		// Grows while pressed; the toggle happens only on release.
 		transform.localScale = (1.5f) * _originalScale;

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -367,6 +368,8 @@ public class SwimmerTests : Game {
     Run("send effects_button OnMouseDown");
     Run("load 3", "wait 0.1", "send effects_button OnMouseDown", "send effects_button OnMouseUp");
     Assert.Equal("effects_on", SpriteOf("effects_button"));
+    var listeners = (System.Delegate)typeof(AudioManager).GetField("OnVolumeChanged", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+    Assert.Equal(2, listeners.GetInvocationList().Length);
     Assert.Equal(0, PlayerPrefs.GetInt(Preferences.effectsVolume));
   }
 

@@ -89,7 +89,7 @@ namespace UnityEngine {
       if (obj == null) return;
       if (t > 0) { Player.DestroyLater(obj, t); return; }
       if (obj is GameObject go) Player.DestroyTree(go);
-      else if (obj is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; }
+      else if (obj is Component c) { c.gameObject.components.Remove(c); c.destroyed = true; if (c.awoken) Player.Call(c, "OnDestroy"); }
       else obj.destroyed = true;
     }
 

@@ -117,7 +117,7 @@ namespace UnityEngine {
       if (root.activeInHierarchy) foreach (Transform t in root.transform.Descendants()) Deactivate(t.gameObject);
       foreach (Transform t in root.transform.Descendants().ToList()) {
         t.gameObject.destroyed = true;
-        foreach (Component c in t.gameObject.components) c.destroyed = true;
+        foreach (Component c in t.gameObject.components) { c.destroyed = true; if (c.awoken) Call(c, "OnDestroy"); }
         scene.Remove(t.gameObject);
       }
       root.transform.SetParentRaw(null);
