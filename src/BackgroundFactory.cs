@@ -47,11 +47,11 @@ public class BackgroundFactory : MonoBehaviour {
       _startStateInfo.Add(info);
     }
 
-    // With no starting bricks this gives x = 0 relative to the factory. Example: last brick at x =
-    // 10 with width 2 gives 12.
+    // Relative to the factory, as its position is added below. Example: last brick at local x = 10
+    // with width 2 gives 12.
     float lastInitialBrickXPos = -1 * brick_width;
     if(initialBricks.Count > 0) {
-      lastInitialBrickXPos = initialBricks[initialBricks.Count - 1].position.x + brick_width;
+      lastInitialBrickXPos = initialBricks[initialBricks.Count - 1].localPosition.x + brick_width;
     }
     _nextPos = transform.position + new Vector3(lastInitialBrickXPos, 0, 0);
 

@@ -129,10 +129,14 @@ public class SwimmerTests : Game {
 
   [Fact]
   public void BackgroundBricksAndFishSpawnMoveAndRecycle() {
-    NewGame();
-    Run("wait 5");
+    Run("load 3");
+    Obj("background").transform.position = new Vector3(-5, 0, 0);
+    Run("wait 0.1");
     var background = Children("background");
-    var placed = background.Where(b => b.gameObject.activeSelf).ToList();
+    var placed = background.Where(b => b.gameObject.activeSelf).OrderBy(b => b.position.x).ToList();
+    for (int i = 1; i < placed.Count; i++) Assert.Equal(6, placed[i].position.x - placed[i - 1].position.x, 3);
+    Run("send new_game_button OnMouseDown", "wait 5");
+    placed = background.Where(b => b.gameObject.activeSelf).ToList();
     Assert.True(placed.Max(b => b.position.x) - At("bg1_camera").x >= 15);
     Assert.True(At("bg1_camera").x - placed.Min(b => b.position.x) <= 12 + 3 + 6);
     Assert.True(placed.Count < background.Count);
