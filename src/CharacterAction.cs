@@ -23,6 +23,8 @@ public class CharacterAction : MonoBehaviour {
     private GameObject _fireballObject;
     private Transform _fireballFx;
     private bool _fire;
+    private bool _tapped;
+    private bool _keyPressed;
     private Camera hudCamera;
     private Camera uiCamera;
     private AudioManager _audioManager;
@@ -49,15 +51,15 @@ public class CharacterAction : MonoBehaviour {
             if (spitFireball) {
                 // Fireball mode fires once per tap or key press; taps must land on the right half
                 // of the screen.
-                if ((Input.GetMouseButtonDown(0) && Input.mousePosition.x > Screen.width / 2) || Input.GetKeyDown(KeyCode.S)) {
-                    if (Input.GetKeyDown(KeyCode.S)) {
+                if ((_tapped && Input.mousePosition.x > Screen.width / 2) || _keyPressed) {
+                    if (_keyPressed) {
                         _fire = true;
                     } else {
                         Vector3 screenSpace = hudCamera.ScreenToWorldPoint(Input.mousePosition);
                         RaycastHit2D hit = Physics2D.Raycast(new Vector2(screenSpace.x, screenSpace.y), Vector2.zero);
                         // A tap only counts when it hits the background collider, so taps on HUD
                         // buttons don't spit fireballs.
-                        if (hit.collider.gameObject.tag == "ClickingBg") {
+                        if (hit.collider != null && hit.collider.gameObject.tag == "ClickingBg") {
                             _fire = true;
                         }
                     }
@@ -152,6 +154,17 @@ public class CharacterAction : MonoBehaviour {
                 }
             }
         }
+        _tapped = false;
+        _keyPressed = false;
+    }
+
+    /// <summary>
+    /// A press is seen only in the frame it came in, which may have no physics step, so it is kept
+    /// for the next one.
+    /// </summary>
+    void Update() {
+        _tapped = _tapped || Input.GetMouseButtonDown(0);
+        _keyPressed = _keyPressed || Input.GetKeyDown(KeyCode.S);
     }
 
     /// <summary>

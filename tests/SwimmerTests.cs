@@ -216,6 +216,8 @@ public class SwimmerTests : Game {
     Assert.Equal(10, Status.PepperPower);
     Run("mouse 100 300", "down Mouse0", "wait 0.3", "up Mouse0");
     Assert.Equal(10, Status.PepperPower);
+    Run("send player AddPepperPower 20", "set clicking_bg active false", "mouse 1000 300", "down Mouse0", "wait 0.3", "up Mouse0");
+    Assert.Equal(30, Status.PepperPower);
     Run("wait 3");
     Assert.False(fireball.activeSelf);
   }
