@@ -12,27 +12,31 @@ public class SideMenu : MonoBehaviour {
 	public Sprite closeMenu;
 
 	private bool _sideOpen;
+	private Vector3 _menuBlockPos;
+	private Vector3 _mainTitlePos;
 		
 	// Use this for initialization
 	void Start () {
 		_sideOpen = false;
+		_menuBlockPos = menuBlock.transform.position;
+		_mainTitlePos = mainTitle.transform.position;
 		iTween.ScaleTo(playGameLabel, iTween.Hash("scale", new Vector3(1.1f,1.1f,1.1f), "looptype", "pingpong", "time", .75f, "easetype","linear"));
 	}
 	
 	/// <summary>
-	/// Each move is relative to the current position, so an open and a close cancel each other out:
-	/// 3.5 for the block and 2.25 for the title.
+	/// Each move goes from the resting positions taken at Start, so a tap during a move still ends
+	/// at the right place: open is 3.5 left for the block and 2.25 for the title, close is back.
 	/// </summary>
 	void OnMouseDown(){
 		if(!_sideOpen){
 			gameObject.GetComponent<SpriteRenderer>().sprite = closeMenu;
 			playGameLabel.SetActive(false);
 			menuBlockContent.SetActive(true);
-			Vector3 initMenuBlockpos = menuBlock.transform.position;
+			Vector3 initMenuBlockpos = _menuBlockPos;
 			// The menu block slides left by 3.5 units when it opens.
 			iTween.MoveTo(menuBlock, iTween.Hash("position", initMenuBlockpos + new Vector3(-3.5f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
 			
-			Vector3 initMainTitlepos = mainTitle.transform.position;
+			Vector3 initMainTitlepos = _mainTitlePos;
 			iTween.MoveTo(mainTitle, iTween.Hash("position", initMainTitlepos + new Vector3(-2.25f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
 			_sideOpen = true;
 		}
@@ -40,12 +44,12 @@ public class SideMenu : MonoBehaviour {
 			gameObject.GetComponent<SpriteRenderer>().sprite = openMenu;
 			playGameLabel.SetActive(true);
 			menuBlockContent.SetActive(false);
-			Vector3 initMenuBlockpos = menuBlock.transform.position;
-			// The menu block slides back right by 3.5 units when it closes.
-			iTween.MoveTo(menuBlock, iTween.Hash("position", initMenuBlockpos + new Vector3(3.5f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
+			Vector3 initMenuBlockpos = _menuBlockPos;
+			// The menu block slides back right to its resting position when it closes.
+			iTween.MoveTo(menuBlock, iTween.Hash("position", initMenuBlockpos,"easetype","easeOutElastic","time", 1f));
 
-			Vector3 initMainTitlepos = mainTitle.transform.position;
-			iTween.MoveTo(mainTitle, iTween.Hash("position", initMainTitlepos + new Vector3(2.25f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
+			Vector3 initMainTitlepos = _mainTitlePos;
+			iTween.MoveTo(mainTitle, iTween.Hash("position", initMainTitlepos,"easetype","easeOutElastic","time", 1f));
 			_sideOpen = false;
 		}
 	}

@@ -414,6 +414,10 @@ public class SwimmerTests : Game {
     Run("send side_menu OnMouseDown", "wait 1.1");
     Assert.Equal(block, At("menu_block").x, 3);
     Assert.Null(Obj("missions_button"));
+    float title = At("main_title").x;
+    Run("send side_menu OnMouseDown", "wait 0.5", "send side_menu OnMouseDown", "wait 1.1");
+    Assert.Equal(block, At("menu_block").x, 3);
+    Assert.Equal(title, At("main_title").x, 3);
 
     Run("send side_menu OnMouseDown", "send clear_data_button OnMouseUp");
     Assert.Equal(0, PlayerPrefs.GetInt("PepperAccount"));
