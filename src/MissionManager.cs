@@ -24,7 +24,9 @@ public class MissionManager : MonoBehaviour {
     allMissions.AddRange(_availableMissions);
     allMissions.AddRange(_completedMissions);
     for (int i = 0; i < _activeMissions.Length; i++) {
-      allMissions.Add(_activeMissions[i]);
+      if (_activeMissions[i] != null) {
+        allMissions.Add(_activeMissions[i]);
+      }
     }
 
     allMissions.Sort(delegate(Mission m1, Mission m2) {
@@ -144,8 +146,10 @@ public class MissionManager : MonoBehaviour {
 
   public void Reset () {
     for (int i = 0; i < _activeMissions.Length; i++) {
-      // Throws if any slot is null, for example when fewer than three missions are available.
-      _activeMissions[i].Reset();
+      // A slot stays null when fewer than three missions are available.
+      if (_activeMissions[i] != null) {
+        _activeMissions[i].Reset();
+      }
     }
   }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -62,6 +63,25 @@ public class RuleTests : Game {
     Run("wait 0.1");
     Assert.True(!first.gameObject.activeSelf || first.position.x > At("character_camera").x);
     Assert.True(!second.gameObject.activeSelf || second.position.x > At("character_camera").x);
+  }
+
+  [Fact]
+  public void TooFewMissionsLeaveSlotsEmptyThatListingAndRestartingSkip() {
+    foreach (string name in System.Enum.GetNames(typeof(MissionOrder)).Where(n => n != "MHit15Blowfish")) {
+      Mission mission = (Mission)System.Activator.CreateInstance(typeof(Mission).Assembly.GetType(name));
+      typeof(Mission).GetField("_locked", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mission, false);
+      typeof(Mission).GetField("_accomplished", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(mission, name != "MHit10Blowfish");
+      mission.Save();
+    }
+    PlayerPrefs.Save();
+    Restart();
+    NewGame();
+    Assert.IsType<MHit10Blowfish>(MissionManager.ActiveMissions[0]);
+    Assert.Null(MissionManager.ActiveMissions[1]);
+    Assert.Equal(21, MissionManager.GetAllMissions().Count);
+    Run("send game_controller RestartGame", "wait 0.1");
+    Assert.False(GameStatus.GameOver);
+    Assert.True(MissionManager.ActiveMissions[0].Active);
   }
 
   [Fact]
