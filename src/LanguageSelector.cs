@@ -61,5 +61,6 @@ public class LanguageSelector : MonoBehaviour  {
 		TextAsset[] files = Resources.LoadAll<TextAsset>("Languages");
 		foreach(TextAsset language_file in files)
 			supported_languages.Add(language_file.name);
+		supported_languages.Sort();
 	}
 }

@@ -158,7 +158,7 @@ public class PauseScript : MonoBehaviour {
         }
 
         public override void Unpause() {
-            if (enabled) particle_system.Play();
+            if (enabled && particle_system != null) particle_system.Play();
         }
     }
 
@@ -188,7 +188,7 @@ public class PauseScript : MonoBehaviour {
         public override void Unpause () {
             // Bodies that were kinematic before pausing are left kinematic and their saved
             // velocities unused.
-            if (!is_kinematic) {
+            if (!is_kinematic && rigidbody2D != null) {
                 rigidbody2D.isKinematic = false;
                 rigidbody2D.velocity = velocity;
                 rigidbody2D.angularVelocity = angular_velocity;
