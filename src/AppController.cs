@@ -119,7 +119,7 @@ public class AppController : MonoBehaviour {
   }
 
   private void EnterStoreState() {
-
+    _currentState = AppState.Store;
   }
 
   private void ExitMainMenuState() {

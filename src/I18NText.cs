@@ -28,6 +28,8 @@ public class I18NText : MonoBehaviour {
     }
 
     public void Refresh() {
-        transform.GetComponent<TextMesh>().text = I18NDictionary.Instance.Lang[i18n_key];
+        if (!string.IsNullOrEmpty(i18n_key)) {
+            transform.GetComponent<TextMesh>().text = I18NDictionary.Instance.Lang[i18n_key];
+        }
     }
 }

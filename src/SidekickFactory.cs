@@ -136,8 +136,8 @@ public class SidekickFactory : MonoBehaviour {
     }
 
     /// <summary>
-    /// Plays the death animation, then hides the sidekick after half a second; it is already back
-    /// in the pool.
+    /// Plays the death animation, then hides the sidekick after half a second if it is still in
+    /// the pool, where it already is.
     /// </summary>
     private IEnumerator PlayHitAnimation(GameObject sidekick) {
         sidekick.transform.GetComponent<SidekickMovement>().enabled = false;
@@ -146,7 +146,10 @@ public class SidekickFactory : MonoBehaviour {
         sidekickAnimator.SetBool("Dead", true);
         yield return new WaitForSeconds(0.5f);
         sidekickAnimator.SetBool("Dead", false);
-        sidekick.SetActive(false);
+        // A sidekick that has left the pool meanwhile stays shown.
+        if (_pool.Contains(sidekick.transform)) {
+            sidekick.SetActive(false);
+        }
     }
 
     public void Reset() {
