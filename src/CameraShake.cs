@@ -19,7 +19,7 @@ public class CameraShake : MonoBehaviour {
 	{
 		if (camTransform == null)
 		{
-			camTransform = transform as Transform;
+			camTransform = transform;
 		}
 	}
  

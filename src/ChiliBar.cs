@@ -23,7 +23,7 @@ public class ChiliBar : MonoBehaviour {
       // bar.
       _attachedBall.transform.position = transform.position + new Vector3(0, 1, -0.1f);
       ballRigidbody2D = _attachedBall.rigidbody2D;
-      ballRigidbody2D.position = (Vector2) (transform.position + new Vector3(0, 1, -.1f));
+      ballRigidbody2D.position = transform.position + new Vector3(0, 1, -.1f);
       if(Input.GetButtonDown("Fire1")){
         ballRigidbody2D.isKinematic = false;
         ballRigidbody2D.velocity = new Vector2(0,ballSpeed);
@@ -44,7 +44,7 @@ public class ChiliBar : MonoBehaviour {
       // ballRigidbody2D is only set while a ball is attached, so this branch needs a ball that has
       // already been launched.
       ballRigidbody2D.isKinematic = true;
-      ballRigidbody2D.position = (Vector2) (transform.position + new Vector3(0, 0.5f, 0));
+      ballRigidbody2D.position = transform.position + new Vector3(0, 0.5f, 0);
     }
   }
 

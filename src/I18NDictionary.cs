@@ -41,11 +41,11 @@ public class I18NDictionary {
     /// </summary>
     private Dictionary<string, string> GenerateLang() {
         Dictionary<string, string> lang = new Dictionary<string, string>();
-        TextAsset langFile = (TextAsset) Resources.Load<TextAsset>("Languages/" + locale);
+        TextAsset langFile = Resources.Load<TextAsset>("Languages/" + locale);
         if (langFile == null) {
             Debug.LogWarning("Error loading I18n file. Loading default language.");
             locale = "English";
-            langFile = (TextAsset) Resources.Load<TextAsset>("Languages/" + locale);
+            langFile = Resources.Load<TextAsset>("Languages/" + locale);
         }
         using (StringReader reader = new StringReader(langFile.text)) {
             string[] keyAndValue = null;
