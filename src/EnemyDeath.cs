@@ -20,8 +20,7 @@ public class EnemyDeath : MonoBehaviour
 	/// </summary>
 	public void FireDeath()
 	{		
-		Animator _anim = transform.GetComponent<Animator>();
-		_anim.SetBool("FireDeath", true);
+		transform.GetComponent<Animator>().SetBool("FireDeath", true);
 		
 		StartCoroutine(HideObject());
 	}

@@ -90,17 +90,15 @@ public class GameStatus : MonoBehaviour {
 
         // The pause flag is mirrored every step into the static paused field and the PauseScript
         // on the same object; a GamePaused update is sent on every step while paused.
-        if(pause == true) {
+        if(pause) {
             paused = true;
-            PauseScript pauseScript = gameObject.GetComponent<PauseScript>();
-            pauseScript.pause = true;
+            gameObject.GetComponent<PauseScript>().pause = true;
             Dictionary<string, object> missionRequest = new Dictionary<string, object>();
             missionRequest.Add(MonitoredVariables.Time.ToString(), _totalElapsedTime);
             MissionManager.UpdateData(MonitoredVariables.GamePaused, missionRequest);
         } else {
             paused = false;
-            PauseScript pauseScript = gameObject.GetComponent<PauseScript>();
-            pauseScript.pause = false;
+            gameObject.GetComponent<PauseScript>().pause = false;
         }
     }
 

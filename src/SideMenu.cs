@@ -32,24 +32,20 @@ public class SideMenu : MonoBehaviour {
 			gameObject.GetComponent<SpriteRenderer>().sprite = closeMenu;
 			playGameLabel.SetActive(false);
 			menuBlockContent.SetActive(true);
-			Vector3 initMenuBlockpos = _menuBlockPos;
 			// The menu block slides left by 3.5 units when it opens.
-			iTween.MoveTo(menuBlock, iTween.Hash("position", initMenuBlockpos + new Vector3(-3.5f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
+			iTween.MoveTo(menuBlock, iTween.Hash("position", _menuBlockPos + new Vector3(-3.5f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
 			
-			Vector3 initMainTitlepos = _mainTitlePos;
-			iTween.MoveTo(mainTitle, iTween.Hash("position", initMainTitlepos + new Vector3(-2.25f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
+			iTween.MoveTo(mainTitle, iTween.Hash("position", _mainTitlePos + new Vector3(-2.25f, 0.0f, 0.0f),"easetype","easeOutElastic","time", 1f));
 			_sideOpen = true;
 		}
 		else{
 			gameObject.GetComponent<SpriteRenderer>().sprite = openMenu;
 			playGameLabel.SetActive(true);
 			menuBlockContent.SetActive(false);
-			Vector3 initMenuBlockpos = _menuBlockPos;
 			// The menu block slides back right to its resting position when it closes.
-			iTween.MoveTo(menuBlock, iTween.Hash("position", initMenuBlockpos,"easetype","easeOutElastic","time", 1f));
+			iTween.MoveTo(menuBlock, iTween.Hash("position", _menuBlockPos,"easetype","easeOutElastic","time", 1f));
 
-			Vector3 initMainTitlepos = _mainTitlePos;
-			iTween.MoveTo(mainTitle, iTween.Hash("position", initMainTitlepos,"easetype","easeOutElastic","time", 1f));
+			iTween.MoveTo(mainTitle, iTween.Hash("position", _mainTitlePos,"easetype","easeOutElastic","time", 1f));
 			_sideOpen = false;
 		}
 	}
