@@ -55,8 +55,8 @@ public class CharacterAction : MonoBehaviour {
                     if (_keyPressed) {
                         _fire = true;
                     } else {
-                        Vector3 screenSpace = hudCamera.ScreenToWorldPoint(Input.mousePosition);
-                        RaycastHit2D hit = Physics2D.Raycast(new Vector2(screenSpace.x, screenSpace.y), Vector2.zero);
+                        Vector3 worldPoint = hudCamera.ScreenToWorldPoint(Input.mousePosition);
+                        RaycastHit2D hit = Physics2D.Raycast(new Vector2(worldPoint.x, worldPoint.y), Vector2.zero);
                         // A tap only counts when it hits the background collider, so taps on HUD
                         // buttons don't spit fireballs.
                         if (hit.collider != null && hit.collider.gameObject.tag == "ClickingBg") {

@@ -47,8 +47,8 @@ public class MissionManager : MonoBehaviour {
 
   private static Mission ChooseRandomMission() {
     if (_availableMissions.Count > 0) {
-      int randomMission = UnityEngine.Random.Range(0, _availableMissions.Count);
-      return _availableMissions[randomMission]; 
+      int randomIndex = UnityEngine.Random.Range(0, _availableMissions.Count);
+      return _availableMissions[randomIndex]; 
     }
     return null;
   }

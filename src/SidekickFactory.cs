@@ -53,13 +53,13 @@ public class SidekickFactory : MonoBehaviour {
         int index = Random.Range(0, _pool.Count);
         Transform sidekick = _pool[index];
 
-        SidekickMovement _sidekickMovement = sidekick.GetComponent<SidekickMovement>();
-        float _upperLimit = Random.Range(0f, 1f);
-        _sidekickMovement.upperLimit = _upperLimit;
+        SidekickMovement sidekickMovement = sidekick.GetComponent<SidekickMovement>();
+        float upperLimit = Random.Range(0f, 1f);
+        sidekickMovement.upperLimit = upperLimit;
         // The movement range is symmetric around zero, up to 1 each way.
-        _sidekickMovement.lowerLimit = -_upperLimit;
-        _sidekickMovement.accelerationX = Random.Range(0f, 0.5f);
-        _sidekickMovement.enabled = false; // Make sure it won't start moving until we have activated it
+        sidekickMovement.lowerLimit = -upperLimit;
+        sidekickMovement.accelerationX = Random.Range(0f, 0.5f);
+        sidekickMovement.enabled = false; // Make sure it won't start moving until we have activated it
         sidekick.gameObject.SetActive(true);
         sidekick.position = new Vector3(cam.transform.position.x + drawDistance, Random.Range(minHeight, maxHeight), 0f);
         _upForGrabbing.Add(sidekick);
