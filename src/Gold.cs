@@ -8,12 +8,10 @@ public class Gold : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-    var gameControllerObj = GameObject.
-      FindGameObjectWithTag("GameController");
-    _gameController =
-      gameControllerObj.GetComponent < GameController > ();
+    GameObject gameControllerObj = GameObject.FindGameObjectWithTag("GameController");
+    _gameController = gameControllerObj.GetComponent<GameController>();
     _alive = true;
-    _anim = GetComponentInChildren < Animator > ();
+    _anim = GetComponentInChildren<Animator>();
 	}
 
   void OnTriggerEnter2D(Collider2D col) {

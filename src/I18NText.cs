@@ -19,10 +19,10 @@ public class I18NText : MonoBehaviour {
     }
 
     void Start() {
-        if (i18n_key != null && i18n_key != string.Empty) {
+        if (!string.IsNullOrEmpty(i18n_key)) {
             // A key absent from the table throws on lookup.
             transform.GetComponent<TextMesh>().text = I18NDictionary.Instance.Lang[i18n_key];
-        } else if (i18n_key == null || i18n_key == string.Empty) {
+        } else {
             Debug.LogWarning("Missing I18N key on game object " + gameObject.name);
         }
     }
