@@ -3,7 +3,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The rules and branches that the jobs rest on.</summary>
+/// <summary>The rules and branches that the game's features rest on.</summary>
 public class RuleTests : Game {
   [Fact]
   public void AvoidingPeppersCountsFromTheLastPepper() {
