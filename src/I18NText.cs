@@ -9,9 +9,7 @@ public class I18NText : MonoBehaviour {
     /// </summary>
     void OnEnable() {
         I18NDictionary.UpdateLabels += Refresh;
-        if (!string.IsNullOrEmpty(i18n_key)) {
-            Refresh();
-        }
+        Refresh();
     }
 
     void OnDisable() {
